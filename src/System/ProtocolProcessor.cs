@@ -1,0 +1,92 @@
+using Microsoft.AspNetCore.Http;
+using Newtonsoft.Json;
+using Server.Service;
+using System;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace Server.System
+{
+    /// <summary>
+    /// 通过request请求,返回string  
+    /// </summary>
+    public partial class ProtocolProcessor
+    {
+        /// <summary>
+        /// Only the first service registered for a protocol value is kept; a later one with the
+        /// same value is ignored, and null is ignored.
+        /// </summary>
+        public static void addProtocol(AbstractService abstractService)
+        {
+            if (abstractService != null && !serviceMap.ContainsKey(abstractService.ProtocolValue()))
+            {
+
+                serviceMap.Add(abstractService.ProtocolValue(), abstractService);
+            }
+        }
+
+
+        /// <summary>
+        /// Call order decides which service wins when two report the same protocol value.
+        /// </summary>
+        public static void init()
+        {
+            addProtocol(new Test());
+            addProtocol(new awaketest());
+        }
+
+        public async static Task<string> Process(HttpContext context)
+        {
+            var request = context.Request;
+            try
+            {
+
+                // The body is read in full before the header is parsed, so an empty body reaches
+                // the service as an empty string.
+                String json = await new StreamReader(context.Request.Body).ReadToEndAsync();
+                // A missing or non-numeric cmd header makes int.Parse throw; the catch below turns
+                // that into status 500.
+                Protocol protocol = (Protocol)int.Parse(context.Request.Headers["cmd"]);
+                Console.WriteLine(protocol);
+                Resp resp = null;
+                if (serviceMap.ContainsKey(protocol))
+                {
+                    AbstractService service = serviceMap[protocol];
+                    Req req = service.Requst(json);
+                    if (req.IsReceivedAllField())
+                    {
+                        string reqText = JsonConvert.SerializeObject(req);
+                        Console.WriteLine($"protocolProcessor{protocol}:{reqText}");
+                        // On success the service's own string is returned as is, without wrapping
+                        // it in a Resp.
+                        return service.Process();
+                    }
+                    else
+                    {
+                        resp = new ErrorResp { status = (int)Error.nodata };
+                    }
+
+                }
+                else
+                {
+                    resp = new ErrorResp { status = (int)Error.notFound, message = "service未注册" };
+                }
+                var text = resp.ToJson();
+                return text;
+
+
+            }
+            catch (Exception e)
+            {
+                Error error = Error.unknown;
+                // Only RuntimeException carries its own status; every other exception is reported
+                // as unknown (500).
+                if (e is RuntimeException runtimeException)
+                    error = runtimeException.status;
+                var respon = new ErrorResp { status = (int)error, message = e.Message }.ToJson();
+                return respon;
+            }
+        }
+
+    }
+}
