@@ -2,6 +2,7 @@ using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json;
 using Server.Service;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 
@@ -12,6 +13,8 @@ namespace Server.System
     /// </summary>
     public partial class ProtocolProcessor
     {
+        private static Dictionary<Protocol, AbstractService> serviceMap = new Dictionary<Protocol, AbstractService>();
+
         /// <summary>
         /// Only the first service registered for a protocol value is kept; a later one with the
         /// same value is ignored, and null is ignored.
