@@ -25,6 +25,6 @@ namespace Server.System
     public static class STATICS
     {
         public static readonly string SQL_URL = @"Data Source=localhost;Initial Catalog=master;Persist Security Info=True;User ID=root;Password=<password>";
-        public static readonly string PATTERN = @"^(?![\d]+$)(?![[a-zA-Z]+$)(?![^\da-zA-Z]+$).{5,16}";
+        public static readonly string PATTERN = @"^(?![\d]+$)(?![a-zA-Z]+$)(?![^\da-zA-Z]+$).{5,16}$";
     }
 }
