@@ -40,7 +40,6 @@ namespace Server.System
 
         public async static Task<string> Process(HttpContext context)
         {
-            var request = context.Request;
             try
             {
 
@@ -58,8 +57,7 @@ namespace Server.System
                     Req req = service.Requst(json);
                     if (req.IsReceivedAllField())
                     {
-                        string reqText = JsonConvert.SerializeObject(req);
-                        Console.WriteLine($"protocolProcessor{protocol}:{reqText}");
+                        Console.WriteLine($"protocolProcessor{protocol}:{JsonConvert.SerializeObject(req)}");
                         // On success the service's own string is returned as is, without wrapping
                         // it in a Resp.
                         return service.Process();
@@ -74,8 +72,7 @@ namespace Server.System
                 {
                     resp = new ErrorResp { status = (int)Error.notFound, message = "service未注册" };
                 }
-                var text = resp.ToJson();
-                return text;
+                return resp.ToJson();
 
 
             }
@@ -86,8 +83,7 @@ namespace Server.System
                 // as unknown (500).
                 if (e is RuntimeException runtimeException)
                     error = runtimeException.status;
-                var respon = new ErrorResp { status = (int)error, message = e.Message }.ToJson();
-                return respon;
+                return new ErrorResp { status = (int)error, message = e.Message }.ToJson();
             }
         }
 
