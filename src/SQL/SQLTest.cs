@@ -2,7 +2,6 @@ using Server.System;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace Server.SQL
 {

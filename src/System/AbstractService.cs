@@ -1,5 +1,3 @@
-using System.Net.WebSockets;
-
 namespace Server.System
 {
     /// <summary>

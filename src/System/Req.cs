@@ -1,5 +1,3 @@
-using Server.System;
-
 namespace Server.System
 {
     /// <summary>

@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using Newtonsoft.Json.Serialization;
-using System.Text.Json;
 
 namespace Server.System
 {
