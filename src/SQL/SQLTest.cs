@@ -25,12 +25,12 @@ namespace Server.SQL
             Type type = instance.GetType();
             // Null property values become empty strings, because Convert.ToString(null) returns
             // "".
-            var values = type.GetProperties().Select(i => "'" + Escape(i.GetValue(instance)) + "'");
+            var values = type.GetProperties().Select(property => "'" + Escape(property.GetValue(instance)) + "'");
             string keys = "";
             string keyValue = "";
-            foreach (var i in type.GetProperties())
+            foreach (var property in type.GetProperties())
             {
-                keys += "`" + i.Name + "`,";
+                keys += "`" + property.Name + "`,";
             }
             // Drops the trailing comma; a type with no public properties leaves an empty string,
             // and Remove(-1) throws.
